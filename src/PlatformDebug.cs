@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Briveria.Platform
+{
+    /// <summary>
+    /// Holds no members yet.
+    /// </summary>
+    public static class PlatformDebug
+    {
+    }
+}
