@@ -16,8 +16,7 @@ namespace Briveria.Platform
 
         public static void Create()
         {
-            // Always null here, so the block below never runs and System stays null.
-            ISystem systemManager = null;
+            ISystem systemManager = new TestSystem();
 
             if (systemManager != null)
             {
