@@ -134,8 +134,9 @@ namespace Briveria.Platform
 
         public void LoginMainUser(UserEngagementCallback onComplete)
         {
-            // Succeeds immediately without changing state, so HasUser stays false until discovery
-            // finishes.
+            // Succeeds immediately; the user is signed in first, so HasUser is already true inside
+            // the callback.
+            mState = State.SignedIn;
             onComplete(UserEngagementResult.Success);
         }
 

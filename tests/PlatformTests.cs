@@ -90,6 +90,19 @@ namespace Briveria.Platform.Tests
         }
 
         [Fact]
+        public void LoginSignsTheMainUserInAgainAfterSignOut()
+        {
+            TestSystem.SignOutUser(0);
+            RunFrames(2);
+
+            bool? signedInInCallback = null;
+            System.LoginMainUser(r => signedInInCallback = r == UserEngagementResult.Success && System.HasMainUser());
+
+            Assert.True(signedInInCallback);
+            Assert.True(System.HasMainUser());
+        }
+
+        [Fact]
         public void ReadsTheUserAndTheSystem()
         {
             Assert.Equal("TEST", System.GetMainUserName());
