@@ -199,7 +199,7 @@ namespace Briveria.Platform
 
         void ISystem.ShowOnScreenKeyboard(string defaultText, int maxLength, Action<bool, string> callback)
         {
-           
+            callback(true, defaultText);
         }
 
         bool ISystem.HasEntitlement(string id)

@@ -149,6 +149,14 @@ namespace Briveria.Platform.Tests
         }
 
         [Fact]
+        public void OnScreenKeyboardCallsBackWithTheText()
+        {
+            (bool, string)? answer = null;
+            System.ShowOnScreenKeyboard("Player", 16, (accepted, text) => answer = (accepted, text));
+            Assert.Equal((true, "Player"), answer);
+        }
+
+        [Fact]
         public void StorageKeepsDataInSubfoldersUnderSaves()
         {
             var storage = PlatformManager.Storage;
