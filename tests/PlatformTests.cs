@@ -159,24 +159,21 @@ namespace Briveria.Platform.Tests
         [Fact]
         public void StorageKeepsDataInSubfoldersUnderSaves()
         {
+            const string path = "slots/one.sav";
             var storage = PlatformManager.Storage;
             Assert.Same(storage, PlatformManager.DemoStorage);
-            bool saved = false, existed = false, deleted = false, exists = true, loadedAfterDelete = true;
-            byte[] loaded = null, missing = new byte[0];
+            var results = new List<object>();
 
-            storage.SaveData("slots/one.sav", new byte[] { 1, 2, 3 }, ok => saved = ok);
-            storage.CheckData("slots/one.sav", e => existed = e);
-            storage.LoadData("slots/one.sav", (ok, data) => loaded = ok ? data : null);
+            storage.SaveData(path, new byte[] { 1, 2, 3 }, ok => results.Add(ok));
+            storage.CheckData(path, exists => results.Add(exists));
+            storage.LoadData(path, (ok, data) => results.Add(data));
             Assert.True(File.Exists(Path.Combine(mDataPath, "Saves", "slots", "one.sav")));
 
-            storage.DeleteData("slots/one.sav", ok => deleted = ok);
-            storage.CheckData("slots/one.sav", e => exists = e);
-            storage.LoadData("slots/one.sav", (ok, data) => (loadedAfterDelete, missing) = (ok, data));
+            storage.DeleteData(path, ok => results.Add(ok));
+            storage.CheckData(path, exists => results.Add(exists));
+            storage.LoadData(path, (ok, data) => results.Add((ok, data)));
 
-            Assert.True(saved && existed && deleted);
-            Assert.Equal(new byte[] { 1, 2, 3 }, loaded);
-            Assert.False(exists || loadedAfterDelete);
-            Assert.Null(missing);
+            Assert.Equal(new object[] { true, true, new byte[] { 1, 2, 3 }, true, false, (false, (byte[])null) }, results);
         }
 
         [Fact]
